@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Player : MonoBehaviour
+{
+
+    public int playerHP;
+
+    const int MaxHp = 3;
+
+    const float moveSpeed = 0.2f;
+
+    [SerializeField]
+    List<GameObject> hpList;
+
+    // Use this for initialization
+    void Start()
+    {
+        playerHP = MaxHp;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        MovePlayer();
+    }
+
+
+    void MovePlayer()
+    {
+
+    }
+
+    public Vector3 ReturnPosition()
+    {
+        return (this.gameObject.transform).transform.localPosition;
+    }
+
+    public float RetuenLocalPositionX()
+    {
+        return (this.gameObject.transform).transform.localPosition.x;
+    }
+
+    void DamegeHP()
+    {
+        Debug.Log("ダメージをくらいました" + playerHP);
+        playerHP--;
+        hpList[playerHP].SetActive(false);
+        if (playerHP == 0)
+        {
+            GameSystem.I.GameOver();
+        }
+    }
+
+
+    private void OnTriggerEnter2D(Collider2D c)
+    {
+
+        if (c.tag == "Enemy")
+        {
+            Debug.Log("enemyとあたりました");
+            DamegeHP();
+        }
+    }
+}

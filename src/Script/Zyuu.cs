@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Zyuu : MonoBehaviour {
+
+    void OnAnimationFinish()
+    {
+        
+        Destroy(this.gameObject); 
+        //pアニメーションの終わったタイミング消してくれるからここに入れる
+    }
+}
