@@ -52,7 +52,7 @@ public class Prototype
     // the scene "prototype"
     public static void Build()
     {
-        new GameObject("Ground").AddComponent<SpriteRenderer>();
+        Sprite("Ground", false);
         var player = Sprite("Player", false, "Player", 0.5f).AddComponent<Player>();
         Set(player, "hpList", new List<GameObject> { Sprite("Heart", false), Sprite("Heart", false), Sprite("Heart", false) });
         new GameObject("Main Camera").AddComponent<Camera>().transform.parent = player.transform;

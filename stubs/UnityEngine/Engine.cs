@@ -23,17 +23,16 @@ namespace UnityEngine
             live.ForEach(o => Send(o, "Update"));
 
             live = objects.FindAll(o => o.activeSelf);
+            var colliders = live.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             var touching = new HashSet<(Collider2D, Collider2D)>();
-            foreach (var a in live)
+            foreach (var a in colliders)
             {
-                foreach (var b in live)
+                foreach (var b in colliders)
                 {
-                    var ca = a.GetComponent<Collider2D>();
-                    var cb = b.GetComponent<Collider2D>();
-                    if (a != b && ca != null && cb != null && Vector2.Distance(a.transform.position, b.transform.position) < ca.radius + cb.radius
-                        && touching.Add((ca, cb)) && !contacts.Contains((ca, cb)))
+                    if (a != b && Vector2.Distance(a.transform.position, b.transform.position) < a.radius + b.radius
+                        && touching.Add((a, b)) && !contacts.Contains((a, b)))
                     {
-                        Send(a, "OnTriggerEnter2D", cb);
+                        Send(a.gameObject, "OnTriggerEnter2D", b);
                     }
                 }
             }

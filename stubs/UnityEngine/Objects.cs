@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: its objects and the components that the scripts use. It draws nothing.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -126,7 +127,7 @@ namespace UnityEngine
     // 100 screen pixels a unit; screen point (0, 0) is the camera's position
     public class Camera : Component
     {
-        public static Camera main => Engine.objects.Find(o => o.activeSelf && o.GetComponent<Camera>() != null).GetComponent<Camera>();
+        public static Camera main => Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Camera>()).First(c => c != null);
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
