@@ -93,6 +93,10 @@ public class GameTests
         Assert.Equal(0, Count("Heart"));
         Assert.Equal("GameOver", Text("DebugText"));
         Assert.Equal(Color.clear, Player.GetComponent<SpriteRenderer>().color);
+
+        var next = Prototype.All<Enemy>().First();
+        FramesUntil(() => !Prototype.All<Enemy>().Contains(next));
+        Assert.Equal(0, Player.playerHP);
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public class Player : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D c)
     {
 
-        if (c.tag == "Enemy")
+        if (c.tag == "Enemy" && playerHP > 0)
         {
             Debug.Log("enemyとあたりました");
             DamegeHP();
