@@ -26,7 +26,7 @@ public class GameSystem : MonoBehaviour {
     int groundCount;
     float newGroundGenerationX = 8.0f;
 
-    float jusgeX = 4.4f;
+    float judgeX = 4.4f;
 
 	// Use this for initialization
 	void Start () {
@@ -38,7 +38,7 @@ public class GameSystem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (CheckNecessaryGenenationGround())
+        if (CheckNecessaryGenerationGround())
         { groundCount++;
         var originPosition = nowGround.gameObject.transform.localPosition;
         Destroy(nowGround);
@@ -57,9 +57,9 @@ public class GameSystem : MonoBehaviour {
 	}
 
     //地面を生成するかどうかを判定する
-    bool CheckNecessaryGenenationGround()
+    bool CheckNecessaryGenerationGround()
     {
-        if (player.RetuenLocalPositionX() > jusgeX + groundX)
+        if (player.ReturnLocalPositionX() > judgeX + groundX)
         {
             return true;
         }

@@ -12,7 +12,7 @@ public class InputManager : MonoBehaviour {
 
     const int ZangekiCount = 100;//弾いた弾きの数
 
-    float touchLenght = 10.0f;
+    float touchLength = 10.0f;
 
     const float c_distanceLinePoint = 0.16f;
 
@@ -163,7 +163,7 @@ public class InputManager : MonoBehaviour {
             float length = Mathf.Sqrt((v.x * v.x) + (v.y * v.y));
             string TouchKind = "タップです";
 
-            if (touchLenght < length)
+            if (touchLength < length)
             {//スワイプだったら
                 TouchKind = "スワイプです";
             }
@@ -180,7 +180,7 @@ public class InputManager : MonoBehaviour {
                 "  touchLength=" +
 
 
-                  touchLenght + TouchKind;
+                  touchLength + TouchKind;
            
         }
 

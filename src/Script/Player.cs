@@ -36,12 +36,12 @@ public class Player : MonoBehaviour
         return (this.gameObject.transform).transform.localPosition;
     }
 
-    public float RetuenLocalPositionX()
+    public float ReturnLocalPositionX()
     {
         return (this.gameObject.transform).transform.localPosition.x;
     }
 
-    void DamegeHP()
+    void DamageHP()
     {
         Debug.Log("ダメージをくらいました" + playerHP);
         playerHP--;
@@ -59,7 +59,7 @@ public class Player : MonoBehaviour
         if (c.tag == "Enemy" && playerHP > 0)
         {
             Debug.Log("enemyとあたりました");
-            DamegeHP();
+            DamageHP();
         }
     }
 }
