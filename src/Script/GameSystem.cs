@@ -40,7 +40,7 @@ public class GameSystem : MonoBehaviour {
 
         if (CheckNecessaryGenerationGround())
         { groundCount++;
-        var originPosition = nowGround.gameObject.transform.localPosition;
+        var originPosition = nowGround.transform.localPosition;
         Destroy(nowGround);
         if (groundCount % 2 == 1 )
         {
@@ -51,7 +51,7 @@ public class GameSystem : MonoBehaviour {
             nowGround = Instantiate(stage1Prefab);
         }
 
-        nowGround.gameObject.transform.localPosition = originPosition + new Vector3(newGroundGenerationX, 0);
+        nowGround.transform.localPosition = originPosition + new Vector3(newGroundGenerationX, 0);
         groundX = nowGround.transform.localPosition.x;
         }
 	}

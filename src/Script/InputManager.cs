@@ -93,9 +93,8 @@ public class InputManager : MonoBehaviour {
                         distance *= c_distanceLinePoint;
                         touchLine[touchListActiveCount - 1].transform.localPosition = 
                             touchLine[touchListActiveCount - 1].originPosition = touchLine[touchListActiveCount - 2].originPosition + new Vector3(distance.x, distance.y);
-                        Quaternion ro;
-                        ro = new Quaternion();
-                        var v1 = (Vector2)touchLine[touchListActiveCount - 2].originPosition;
+                        Quaternion ro = new Quaternion();
+                        var v1 = touchLine[touchListActiveCount - 2].originPosition;
                         ro.eulerAngles = new Vector3(0, 0, Mathf.Atan2((
                         touchLine[touchListActiveCount - 1].originPosition.y - v1.y),
                         (touchLine[touchListActiveCount - 1].originPosition.x - v1.x)) * Mathf.Rad2Deg

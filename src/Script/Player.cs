@@ -33,12 +33,12 @@ public class Player : MonoBehaviour
 
     public Vector3 ReturnPosition()
     {
-        return (this.gameObject.transform).transform.localPosition;
+        return transform.localPosition;
     }
 
     public float ReturnLocalPositionX()
     {
-        return (this.gameObject.transform).transform.localPosition.x;
+        return transform.localPosition.x;
     }
 
     void DamageHP()

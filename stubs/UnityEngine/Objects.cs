@@ -49,7 +49,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => GetComponent<Transform>();
 
         public static GameObject Find(string name)
